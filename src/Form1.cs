@@ -135,8 +135,8 @@ namespace IpPortChecker
 
         private void btnEdit_Click(object sender, EventArgs e)
         {
-            // Editing needs both a double-clicked item and a selection, so clicking elsewhere
-            // after the double click still edits the first item.
+            // Editing needs both a double-clicked item and a selection; the double-clicked item
+            // is the one edited, whichever row is selected now.
             if (currentEditingItem != null && this.lstIpPorts.SelectedIndex != -1)
             {
                 if (!ValidateInputs()) return;
@@ -160,9 +160,9 @@ namespace IpPortChecker
                     currentEditingItem.BackupIP = null;
                 }
 
-                // The item was changed in place; putting it back at its index makes the list
+                // The item was changed in place; putting it back at its own index makes the list
                 // redraw its text from ToString.
-                lstIpPorts.Items[lstIpPorts.SelectedIndex] = currentEditingItem;
+                lstIpPorts.Items[lstIpPorts.Items.IndexOf(currentEditingItem)] = currentEditingItem;
                 lstIpPorts.Refresh();
                 btnAdd.Enabled = true;
                 btnEdit.Enabled = false;
