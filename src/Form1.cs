@@ -333,6 +333,7 @@ namespace IpPortChecker
                 }
 
                 lstIpPorts.Items.RemoveAt(lstIpPorts.SelectedIndex);
+                btnAdd.Enabled = true;
                 btnEdit.Enabled = false;
                 currentEditingItem = null;
             }
