@@ -275,26 +275,29 @@ namespace IpPortChecker
                         continue;
                     }
 
+                    // 格式判断见下方启用状态判断，同一判断决定各字段的位置
+                    bool exportFormat = parts.Length >= 4 && (parts[0] == "1" || parts[0] == "0");
+
                     // 字段解析逻辑
                     TaskItem item = new TaskItem
                     {
                         // 启用状态判断：
                         // 1. 字段数≥4 且第一个字段是1/0 → 按导出格式解析
                         // 2. 其他情况 → 默认启用
-                        IsEnabled = (parts.Length >= 4 && (parts[0] == "1" || parts[0] == "0"))
+                        IsEnabled = exportFormat
                                     ? (parts[0] == "1")
                                     : true,
 
                         // 基础字段解析
-                        IP = parts.Length >= 4 ? parts[1].Trim() : parts[0].Trim(),
-                        Port = int.Parse(parts.Length >= 4 ? parts[2].Trim() : parts[1].Trim()),
-                        Timeout = int.Parse(parts.Length >= 4 ? parts[3].Trim() : parts[2].Trim())
+                        IP = exportFormat ? parts[1].Trim() : parts[0].Trim(),
+                        Port = int.Parse(exportFormat ? parts[2].Trim() : parts[1].Trim()),
+                        Timeout = int.Parse(exportFormat ? parts[3].Trim() : parts[2].Trim())
                     };
 
                     // 备用服务器解析（支持两种格式）
-                    int backupStartIndex = parts.Length >= 4 ? 4 : 3;
-                    // The backup is taken only when all three backup fields are there; from index
-                    // 4, a 7-part line qualifies and a 5- or 6-part line keeps its main part and
+                    int backupStartIndex = exportFormat ? 4 : 3;
+                    // The backup is taken only when all three backup fields are there: a 7-part
+                    // export line or a 6-part plain line; a shorter line keeps its main part and
                     // drops the backup.
                     if (parts.Length >= backupStartIndex + 3)
                     {
