@@ -726,7 +726,9 @@ namespace IpPortChecker
                 {
                     var newLines = new string[lines.Length - 1];
                     Array.Copy(lines, 1, newLines, 0, lines.Length - 1);
-                    rtbLog.Lines = newLines;
+                    // Joined by hand: Mono's Lines setter drops the empty last entry, and with it
+                    // the final newline.
+                    rtbLog.Text = string.Join("\n", newLines);
                 }
             }
 
