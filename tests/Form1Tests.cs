@@ -120,6 +120,16 @@ namespace IpPortChecker.Tests
             return ((IPEndPoint)listener.LocalEndpoint).Port;
         }
 
+        private static void Pump(int milliseconds)
+        {
+            var until = DateTime.Now.AddMilliseconds(milliseconds);
+            while (DateTime.Now < until)
+            {
+                Application.DoEvents();
+                Thread.Sleep(20);
+            }
+        }
+
         private static int Count(string text, string part) => text.Split(new[] { part }, StringSplitOptions.None).Length - 1;
 
         [Fact]
@@ -340,16 +350,6 @@ namespace IpPortChecker.Tests
             Pump(1500);
             Assert.Equal(rounds, Count(Log, "开始检测"));
             Assert.True(Get<Button>("btnStart").Enabled);
-        }
-
-        private static void Pump(int milliseconds)
-        {
-            var until = DateTime.Now.AddMilliseconds(milliseconds);
-            while (DateTime.Now < until)
-            {
-                Application.DoEvents();
-                Thread.Sleep(20);
-            }
         }
 
         [Fact]
