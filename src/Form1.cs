@@ -275,15 +275,14 @@ namespace IpPortChecker
                         continue;
                     }
 
-                    // 格式判断见下方启用状态判断，同一判断决定各字段的位置
+                    // 启用状态判断：
+                    // 1. 字段数≥4 且第一个字段是1/0 → 按导出格式解析
+                    // 2. 其他情况 → 默认启用
                     bool exportFormat = parts.Length >= 4 && (parts[0] == "1" || parts[0] == "0");
 
                     // 字段解析逻辑
                     TaskItem item = new TaskItem
                     {
-                        // 启用状态判断：
-                        // 1. 字段数≥4 且第一个字段是1/0 → 按导出格式解析
-                        // 2. 其他情况 → 默认启用
                         IsEnabled = exportFormat
                                     ? (parts[0] == "1")
                                     : true,
