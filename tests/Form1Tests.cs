@@ -37,8 +37,8 @@ namespace IpPortChecker.Tests
             Directory.Delete(folder, true);
         }
 
-        private T Get<T>(string name) =>
-            (T)typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
+        private T Get<T>(string name, Form1 target = null) =>
+            (T)typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target ?? form);
 
         private void Click(string button) => Get<Button>(button).PerformClick();
 
@@ -257,13 +257,12 @@ namespace IpPortChecker.Tests
             using (var started = new Form1())
             {
                 started.Show();
-                Func<string, Control> control = name => (Control)typeof(Form1).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(started);
-                Assert.Equal(rows, ((ListBox)control("lstIpPorts")).Items.Cast<object>().Select(item => item.ToString()));
-                Assert.Equal("2525", control("txtSmtpPort").Text);
-                Assert.True(((CheckBox)control("chkEmailMonitor")).Checked);
-                Assert.Equal("3", control("txtFailureThreshold").Text);
-                Assert.Equal("50", control("txtMaxLogEntries").Text);
-                Assert.Contains("配置已加载！", control("rtbLog").Text);
+                Assert.Equal(rows, Get<ListBox>("lstIpPorts", started).Items.Cast<object>().Select(item => item.ToString()));
+                Assert.Equal("2525", Get<TextBox>("txtSmtpPort", started).Text);
+                Assert.True(Get<CheckBox>("chkEmailMonitor", started).Checked);
+                Assert.Equal("3", Get<TextBox>("txtFailureThreshold", started).Text);
+                Assert.Equal("50", Get<TextBox>("txtMaxLogEntries", started).Text);
+                Assert.Contains("配置已加载！", Get<RichTextBox>("rtbLog", started).Text);
             }
         }
 
