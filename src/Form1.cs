@@ -326,12 +326,12 @@ namespace IpPortChecker
             if (lstIpPorts.SelectedIndex != -1)
             {
                 TaskItem selectedItem = (TaskItem)lstIpPorts.SelectedItem;
-                string ip = selectedItem.IP;
+                string taskKey = $"{selectedItem.IP}:{selectedItem.Port}";
 
                 // 清理字典状态
-                if (usingBackupServers.ContainsKey(ip))
+                if (usingBackupServers.ContainsKey(taskKey))
                 {
-                    usingBackupServers.Remove(ip);
+                    usingBackupServers.Remove(taskKey);
                 }
 
                 lstIpPorts.Items.RemoveAt(lstIpPorts.SelectedIndex);
@@ -387,9 +387,11 @@ namespace IpPortChecker
                     string backupIp = ipPort.BackupIP;
                     int backupPort = ipPort.BackupPort;
                     int backupTimeout = ipPort.BackupTimeout;
+                    // Failures and the backup flag are kept per task, under its primary IP and port.
+                    string taskKey = $"{primaryIp}:{primaryPort}";
 
                     // 判断当前使用的服务器
-                    bool isUsingBackup = usingBackupServers.ContainsKey(primaryIp) && usingBackupServers[primaryIp];
+                    bool isUsingBackup = usingBackupServers.ContainsKey(taskKey) && usingBackupServers[taskKey];
 
                     // 设置当前检测目标
                     string currentIp = isUsingBackup ? backupIp : primaryIp;
@@ -416,8 +418,8 @@ namespace IpPortChecker
                             bool isPrimarySuccess = CheckPort(primaryIp, primaryPort, primaryTimeout);
                             if (isPrimarySuccess)
                             {
-                                usingBackupServers[primaryIp] = false;
-                                ResetFailureCount(primaryIp, "Port");
+                                usingBackupServers[taskKey] = false;
+                                ResetFailureCount(taskKey, "Port");
                                 AddLog($"[{DateTime.Now}] 主服务器已恢复: {primaryIp}:{primaryPort}，已切换回主服务器");
 
                                 if (chkEmailMonitor.Checked)
@@ -429,15 +431,15 @@ namespace IpPortChecker
                         }
                         else
                         {
-                            ResetFailureCount(primaryIp, "Port");
+                            ResetFailureCount(taskKey, "Port");
                         }
                     }
                     else
                     {
                         AddLog($"[{DateTime.Now}] {serverType}检测失败: {currentIp}:{currentPort}");
-                        // The counter is always kept under the primary IP, even when the backup is
-                        // the one that failed.
-                        IncrementFailureCount(primaryIp, "Port");
+                        // The counter is always kept under the primary IP and port, even when the
+                        // backup is the one that failed.
+                        IncrementFailureCount(taskKey, "Port");
 
                         // 如果备用服务器也失败，尝试切回主服务器
                         if (isUsingBackup)
@@ -445,8 +447,8 @@ namespace IpPortChecker
                             bool isPrimarySuccess = CheckPort(primaryIp, primaryPort, primaryTimeout);
                             if (isPrimarySuccess)
                             {
-                                usingBackupServers[primaryIp] = false;
-                                ResetFailureCount(primaryIp, "Port");
+                                usingBackupServers[taskKey] = false;
+                                ResetFailureCount(taskKey, "Port");
                                 AddLog($"[{DateTime.Now}] 备用服务器失败但主服务器已恢复，已切换回主服务器");
 
                                 if (chkEmailMonitor.Checked)
@@ -461,7 +463,7 @@ namespace IpPortChecker
                                 // Entering this branch means the backup already failed, so
                                 // reaching the threshold here only logs and mails, and the task
                                 // stays on the backup.
-                                if (GetFailureCount(primaryIp, "Port") >= int.Parse(txtFailureThreshold.Text))
+                                if (GetFailureCount(taskKey, "Port") >= int.Parse(txtFailureThreshold.Text))
                                 {
                                     AddLog($"[{DateTime.Now}] 主备服务器均不可用");
                                     if (chkEmailMonitor.Checked)
@@ -476,15 +478,15 @@ namespace IpPortChecker
                         {
                             // The threshold text is parsed on every failure; a non-numeric value
                             // throws and the catch below logs it for this task only.
-                            if (GetFailureCount(primaryIp, "Port") >= int.Parse(txtFailureThreshold.Text))
+                            if (GetFailureCount(taskKey, "Port") >= int.Parse(txtFailureThreshold.Text))
                             {
                                 if (hasBackup)
                                 {
                                     // 主服务器达到失败阈值，切换到备用服务器
-                                    usingBackupServers[primaryIp] = true;
+                                    usingBackupServers[taskKey] = true;
                                     // Resetting at the switch lets the backup build its own run of
                                     // failures from zero before the both-down warning can fire.
-                                    ResetFailureCount(primaryIp, "Port");
+                                    ResetFailureCount(taskKey, "Port");
                                     AddLog(
                                         $"[{DateTime.Now}] 主服务器连续失败达到阈值，切换到备用服务器: {backupIp}:{backupPort}");
 

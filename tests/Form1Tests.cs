@@ -285,26 +285,37 @@ namespace IpPortChecker.Tests
         {
             var up = Listen("127.0.0.1", 0);
             int port = ((IPEndPoint)up.LocalEndpoint).Port;
+            int closed = FreePort();
             Type("txtFailureThreshold", "2");
             AddTask("127.0.0.1", port);
             AddTask("127.0.0.2", port, "127.0.0.1", port);
             AddTask("127.0.0.3", port, enabled: false);
+            AddTask("127.0.0.1", closed, "127.0.0.4", port);
 
             Click("btnStart");
             Assert.Contains($"主服务器检测成功: 127.0.0.1:{port}", Log);
             Assert.Contains($"主服务器检测失败: 127.0.0.2:{port}", Log);
-            Assert.Contains("127.0.0.2 的Port连续失败次数已增加至: 1", Log);
+            Assert.Contains($"127.0.0.2:{port} 的Port连续失败次数已增加至: 1", Log);
             Assert.DoesNotContain("127.0.0.3", Log);
 
+            // The task on the same IP as the one that answers counts its own failures.
             Click("btnStart");
             Assert.Contains($"切换到备用服务器: 127.0.0.1:{port}", Log);
+            Assert.Contains($"切换到备用服务器: 127.0.0.4:{port}", Log);
+
             Click("btnStart");
             Assert.Contains($"备用服务器检测成功: 127.0.0.1:{port}", Log);
             Assert.DoesNotContain("主服务器已恢复", Log);
 
+            // Deleting it clears its backup flag, so added again it starts on its primary.
+            Get<ListBox>("lstIpPorts").SelectedIndex = 3;
+            Click("btnDelete");
+            AddTask("127.0.0.1", closed, "127.0.0.4", port);
+
             var primary = Listen("127.0.0.2", port);
             Click("btnStart");
             Assert.Contains($"主服务器已恢复: 127.0.0.2:{port}，已切换回主服务器", Log);
+            Assert.True(Log.LastIndexOf($"主服务器 127.0.0.1:{closed}") > Log.LastIndexOf("备用服务器 127.0.0.4"));
             primary.Stop();
             up.Stop();
         }
