@@ -758,9 +758,9 @@ namespace IpPortChecker
 
         private Dictionary<string, bool> usingBackupServers = new Dictionary<string, bool>();
 
-        private void IncrementFailureCount(string ip, string type)
+        private void IncrementFailureCount(string taskKey, string type)
         {
-            string key = ip + "_" + type;
+            string key = taskKey + "_" + type;
             if (failureCounts.ContainsKey(key))
             {
                 failureCounts[key]++;
@@ -770,12 +770,12 @@ namespace IpPortChecker
                 failureCounts[key] = 1;
             }
 
-            AddLog($"[{DateTime.Now}] {ip} 的{type}连续失败次数已增加至: {failureCounts[key]}");
+            AddLog($"[{DateTime.Now}] {taskKey} 的{type}连续失败次数已增加至: {failureCounts[key]}");
         }
 
-        private void ResetFailureCount(string ip, string type)
+        private void ResetFailureCount(string taskKey, string type)
         {
-            string key = ip + "_" + type;
+            string key = taskKey + "_" + type;
             // An unknown key is left out instead of added, and GetFailureCount reads a missing key
             // as 0.
             if (failureCounts.ContainsKey(key))
@@ -784,9 +784,9 @@ namespace IpPortChecker
             }
         }
 
-        private int GetFailureCount(string ip, string type)
+        private int GetFailureCount(string taskKey, string type)
         {
-            string key = ip + "_" + type;
+            string key = taskKey + "_" + type;
             return failureCounts.ContainsKey(key) ? failureCounts[key] : 0;
         }
 
