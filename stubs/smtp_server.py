@@ -1,7 +1,7 @@
 # Stand-in for the user's own mail server: a small SMTP server on 127.0.0.1 for trying and testing
-# the mail job. The work is done by Debian's python3-aiosmtpd; this script only starts it with AUTH
-# offered without TLS, accepts the one login and password it is given, and writes each message it
-# receives to a numbered .eml file in the folder it is given.
+# the program's mail. The work is done by Debian's python3-aiosmtpd; this script only starts it with
+# AUTH offered without TLS, accepts the one login and password it is given, and writes each message
+# it receives to a numbered .eml file in the folder it is given.
 # Usage: /usr/bin/python3 stubs/smtp_server.py PORT LOGIN PASSWORD FOLDER
 import os
 import sys

@@ -14,7 +14,7 @@ using Xunit;
 namespace IpPortChecker.Tests
 {
     /// <summary>
-    /// Drives Form1 as Program.Main builds it, one job a test, in a new working directory each.
+    /// Drives Form1 as Program.Main builds it, one feature a test, in a new working directory each.
     /// </summary>
     public class Form1Tests : IDisposable
     {
